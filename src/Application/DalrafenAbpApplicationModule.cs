@@ -1,4 +1,4 @@
-using Dalrafen.Abp.AutoMapper;
+using Volo.Abp.AutoMapper;
 using Volo.Abp;
 using Volo.Abp.Application;
 using Volo.Abp.Application.Dtos;

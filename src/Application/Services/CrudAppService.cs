@@ -296,10 +296,9 @@ namespace Dalrafen.Abp.Application.Services
             List<TEntity> entities; // 结果
             if (input is IPagedResultRequest pagedInput)
             {
-                // The repository page index is taken as SkipCount + 1, so it is passed a 1-based
-                // value built from the skip count; e.g. SkipCount 0 gives 1, SkipCount 20 gives
-                // 21, not page 2.
-                var result = await Repository.GetPageListAsync(filter, pagedInput.SkipCount + 1, pagedInput.MaxResultCount, sort);
+                // The repository takes a 1-based page number, built from the skip count and the
+                // page size; e.g. SkipCount 0 gives page 1, SkipCount 20 with 10 a page gives 3.
+                var result = await Repository.GetPageListAsync(filter, pagedInput.SkipCount / pagedInput.MaxResultCount + 1, pagedInput.MaxResultCount, sort);
                 entities = result.List;
                 totalCount = result.TotalCount;
             }
