@@ -87,7 +87,7 @@ namespace Dalrafen.Abp.Application.Services
         {
             return Task.CompletedTask;
         }
-        protected virtual Task AfterGetListAsync(TGetListInput input, List<TEntity> entity)
+        protected virtual Task AfterGetListAsync(TGetListInput input, List<TEntity> entities)
         {
             return Task.CompletedTask;
         }

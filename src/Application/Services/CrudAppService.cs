@@ -52,9 +52,9 @@ namespace Dalrafen.Abp.Application.Services
 
             // The route id overwrites any Id carried in the input, so validation and hooks see the
             // key being updated, not one sent in the body.
-            if (input is IEntityDto<TKey> entity)
+            if (input is IEntityDto<TKey> entityDto)
             {
-                entity.Id = id;
+                entityDto.Id = id;
             }
 
             // 验证 DTO 的合法性
@@ -80,8 +80,8 @@ namespace Dalrafen.Abp.Application.Services
 
                 // The after-update hook runs only when the repository reports a row was changed; a
                 // false result still completes the unit of work without error.
-                var flag = await Repository.UpdateAsync(item).ConfigureAwait(false);
-                if (flag)
+                var updated = await Repository.UpdateAsync(item).ConfigureAwait(false);
+                if (updated)
                 {
                     await AfterUpdateAsync(id, input, item).ConfigureAwait(false);
                 }
@@ -120,8 +120,8 @@ namespace Dalrafen.Abp.Application.Services
             {
                 await BeforeCreateAsync(input, item).ConfigureAwait(false);
                 // The after-create hook runs only when the insert reports success.
-                var flag = await Repository.InsertAsync(item).ConfigureAwait(false);
-                if (flag)
+                var inserted = await Repository.InsertAsync(item).ConfigureAwait(false);
+                if (inserted)
                 {
                     await AfterCreateAsync(input, item).ConfigureAwait(false);
                 }
@@ -166,8 +166,8 @@ namespace Dalrafen.Abp.Application.Services
                 try
                 {
                     await BeforeCreateAsync(input, item).ConfigureAwait(false);
-                    var flag = await Repository.InsertAsync(item).ConfigureAwait(false);
-                    if (flag)
+                    var inserted = await Repository.InsertAsync(item).ConfigureAwait(false);
+                    if (inserted)
                     {
                         await AfterCreateAsync(input, item).ConfigureAwait(false);
                     }
@@ -198,8 +198,8 @@ namespace Dalrafen.Abp.Application.Services
                     // 更新之前事件
                     await BeforeUpdateAsync(item.Id, input, item).ConfigureAwait(false);
 
-                    var flag = await Repository.UpdateAsync(item).ConfigureAwait(false);
-                    if (flag)
+                    var updated = await Repository.UpdateAsync(item).ConfigureAwait(false);
+                    if (updated)
                     {
                         await AfterUpdateAsync(item.Id, input, item).ConfigureAwait(false);
                     }
@@ -229,8 +229,8 @@ namespace Dalrafen.Abp.Application.Services
                     await BeforeDeleteAsync(id).ConfigureAwait(false);
                     // The after-delete hook runs only when a row was actually removed; deleting a
                     // missing id still returns the success result below.
-                    var flag = await Repository.DeleteByIdAsync(id).ConfigureAwait(false);
-                    if (flag)
+                    var deleted = await Repository.DeleteByIdAsync(id).ConfigureAwait(false);
+                    if (deleted)
                     {
                         await AfterDeleteAsync(id).ConfigureAwait(false);
                     }
@@ -288,9 +288,9 @@ namespace Dalrafen.Abp.Application.Services
             // order.
             var sort = new Dictionary<string, bool>();
             // 排序
-            if (input is ISortedResultRequest sortdInput)
+            if (input is ISortedResultRequest sortedInput)
             {
-                sort = Repository.ConvertSortingToDictionary(sortdInput.Sorting);
+                sort = Repository.ConvertSortingToDictionary(sortedInput.Sorting);
             }
 
             List<TEntity> entities; // 结果
