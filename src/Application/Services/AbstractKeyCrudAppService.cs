@@ -65,7 +65,7 @@ namespace Dalrafen.Abp.Application.Services
         {
             // Thrown with code 500 on purpose, so any list query reaching this default fails
             // loudly until the subclass overrides it.
-            throw ExceptionHelper.UserFriendlyException(L.GetString("请在实现类中重写此方法以支持列表查询"), 500.ToString());
+            throw ExceptionHelper.UserFriendlyException(L.GetString("请在实现类中重写此方法以支持列表查询"), "500");
         }
         /// <summary>
         /// Empty hooks: overriding them adds work around each operation without changing the
@@ -164,7 +164,7 @@ namespace Dalrafen.Abp.Application.Services
         }
         /// <summary>
         /// Maps <see cref="TCreateInput"/> to <see cref="TEntity"/> to create the entity.
-        /// It uses <see cref="AbstractAppService.ObjectMapper"/> by default.
+        /// It uses <see cref="ApplicationService.ObjectMapper"/> by default.
         /// It creates a new entity without calling <see cref="MapToEntity(TUpdateInput, TEntity)"/>.
         /// </summary>
         protected virtual TEntity MapToEntity(TCreateInput createInput)

@@ -245,8 +245,7 @@ namespace Dalrafen.Abp.Application.Services
 
             // A success result is always built once the transaction completes, whether or not the
             // delete found a record.
-            ResultModel result = new(GetType().FullName, 200, "DeleteSuccess", L["删除成功！"]);
-            return result;
+            return new(GetType().FullName, 200, "DeleteSuccess", L["删除成功！"]);
         }
 
 
